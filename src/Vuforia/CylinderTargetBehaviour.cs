@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Vuforia
+{
+    /// <summary>
+    /// All behaviour is inherited; this concrete type is what Unity attaches.
+    /// </summary>
+    public class CylinderTargetBehaviour : CylinderTargetAbstractBehaviour
+    {
+
+    }
+}

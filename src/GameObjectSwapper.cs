@@ -23,6 +23,7 @@ public class GameObjectSwapper : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+			whMarker.OnMarkerFound += OnTrackingFound;
 
 			// Starts in the untriggered state: disable set shown, enable set hidden.
 			for (int i = 0; i < objectsToDisable.Length; i++)

@@ -27,6 +27,7 @@ public class ObjectSwapper : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+        whMarker.OnMarkerFound += OnTrackingFound;
         // Starts untriggered: the disable set is shown and the enable set is hidden.
         for (int i = 0; i < renderersToDisable.Length; i++)
         {

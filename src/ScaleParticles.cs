@@ -29,9 +29,9 @@ public class ScaleParticles : MonoBehaviour {
                 initialSizes.Add(shape.radius);
             }
 
-            ParticleEmitExactShape exactShape = ps.gameObject.GetComponent<ParticleEmitExactShape>();
+            ParticleEmitShapeFromChild exactShape = ps.gameObject.GetComponent<ParticleEmitShapeFromChild>();
             if (exactShape) {
-                initialSizes.Add(exactShape.scale);
+                initialSizes.Add(exactShape.startPositionScale);
                 initialSizes.Add(exactShape.speed);
             }
 
@@ -70,9 +70,9 @@ public class ScaleParticles : MonoBehaviour {
                 shape.radius = initialSizes[i++] * scale;
             }
 
-            ParticleEmitExactShape exactShape = ps.gameObject.GetComponent<ParticleEmitExactShape>();
+            ParticleEmitShapeFromChild exactShape = ps.gameObject.GetComponent<ParticleEmitShapeFromChild>();
             if (exactShape) {
-                exactShape.scale = initialSizes[i++] * scale;
+                exactShape.startPositionScale = initialSizes[i++] * scale;
                 exactShape.speed = initialSizes[i++] * scale;
             }
 

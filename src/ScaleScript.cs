@@ -11,7 +11,7 @@ public class ScaleScript : MonoBehaviour {
     float[] startingScale;
     float[] fireworksStartSpeed, fireworksStartSize, fireworksStartRate;
 
-    public ParticleEmitExactShape[] fireWorksParticleScripts;
+    public ParticleEmitShapeFromChild[] fireWorksParticleScripts;
     float[] particleSpeed;
 
     public ParticleSystem snow;

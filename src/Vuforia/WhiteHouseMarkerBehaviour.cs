@@ -2,6 +2,9 @@ using UnityEngine;
 
 namespace Vuforia
 {
+	public delegate void OnMarkerFoundEvent();
+	public delegate void OnMarkerLostEvent();
+
 	/// <summary>
 	/// Shows the model while the marker is tracked, hides it on loss, and resets the build-up once
 	/// tracking has been lost for longer than resetTime.

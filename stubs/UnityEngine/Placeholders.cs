@@ -1,6 +1,0 @@
-namespace UnityEngine
-{
-	public class Camera : Behaviour { }
-	public class AnimationCurve { }
-	public class RenderTexture { public static RenderTexture active; }
-}

@@ -134,6 +134,10 @@ public class CreateRainbow : MonoBehaviour {
 		newTriangles = new List<int>();
 
 		MakeRing(.5f,1);
+
+		mesh.vertices = newVertices.ToArray();
+		mesh.triangles = newTriangles.ToArray();
+		mesh.uv = newUvs.ToArray();
 	}
 
 

@@ -29,6 +29,29 @@ public abstract class EngineTest
 		return new AnimationCurve(keys);
 	}
 
+	/// <summary>What the action prints, such as Debug.Log lines and OpenURL.</summary>
+	protected static string Output(System.Action action)
+	{
+		System.IO.TextWriter was = System.Console.Out;
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.Console.SetOut(log);
+		try { action(); }
+		finally { System.Console.SetOut(was); }
+		return log.ToString();
+	}
+
+	/// <summary>The marker on its trackable, with a UI manager; Step once before SetStatus.</summary>
+	protected static Vuforia.WhiteHouseMarkerBehaviour Marker(out Vuforia.TrackableBehaviour target)
+	{
+		GameObject ui = Obj("ui");
+		ui.SetActive(false);
+		BelsaTec.UIManager.instance = ui.AddComponent<BelsaTec.UIManager>();
+		target = Add<Vuforia.CylinderTargetBehaviour>("marker");
+		Vuforia.WhiteHouseMarkerBehaviour wh = target.gameObject.AddComponent<Vuforia.WhiteHouseMarkerBehaviour>();
+		wh.localGlobal = Obj("localGlobal", target.transform);
+		return wh;
+	}
+
 	protected static Material Mat() { return new Material(Shader.Find("Standard")); }
 
 	protected static AudioSource Audio(float length, Transform parent = null)

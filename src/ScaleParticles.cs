@@ -8,7 +8,7 @@ using UnityEngine;
 public class ScaleParticles : MonoBehaviour {
     /// <summary>
     /// Flat list read back by position: per system, size and speed, then box x, y, z or sphere
-    /// radius, then exact-shape scale and speed, then renderer length and velocity scale.
+    /// radius, then the shape emitter's startPositionScale and speed, then renderer length and velocity scale.
     /// </summary>
     List<float> initialSizes = new List<float>();
     public float scale = 1;

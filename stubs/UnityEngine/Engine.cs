@@ -158,8 +158,8 @@ namespace UnityEngine
 			{
 				Component from = pair.Key as Component, to = pair.Value as Component;
 				if (from == null || to is Transform) continue;
-				for (Type t = from.GetType(); t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
-					foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
+					if (t != typeof(MonoBehaviour)) foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
 						object value = f.GetValue(from), mapped;
 						f.SetValue(to, value != null && map.TryGetValue(value, out mapped) ? mapped : value);

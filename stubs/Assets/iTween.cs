@@ -148,9 +148,7 @@ public class iTween : Component
 				break;
 			case Kind.Color:
 				if (colorRenderer == null || colorRenderer.material == null) break;
-				colorRenderer.material.color = end ? toColor : new Color(
-					fromColor.r + (toColor.r - fromColor.r) * e, fromColor.g + (toColor.g - fromColor.g) * e,
-					fromColor.b + (toColor.b - fromColor.b) * e, fromColor.a + (toColor.a - fromColor.a) * e);
+				colorRenderer.material.color = end ? toColor : Color.Lerp(fromColor, toColor, e);
 				break;
 		}
 	}

@@ -47,6 +47,10 @@ public class ParticleEmitShapeFromChild : MonoBehaviour
 		particleEmit1 = new bool[numSubEmitterParticles];
 		particleEmit2 = new bool[numSubEmitterParticles];
 		particleEmit2Timer = new float[numSubEmitterParticles];
+		// The second burst starts out unarmed; only a first burst arms it.
+		for (int i = 0; i < numSubEmitterParticles; i++) {
+			particleEmit2 [i] = true;
+		}
 		particlePositions = new Vector3[numSubEmitterParticles];
 		childParticles = new ParticleSystem.Particle[childParticleSystem.maxParticles];
 		particleTimers = new float[numSubEmitterParticles];

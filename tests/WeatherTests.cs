@@ -120,20 +120,20 @@ public class WeatherTests : EngineTest
 		shape.particleColors = new[] { Color.black, Color.white };
 		shape.camTransform = Obj("camera").transform;
 		Host.Step(Host.FrameTime);
-		int before = child.particleCount;
+		Assert.Equal(0, child.particleCount);
 
 		ps.Emit(2);
 		Host.Run(0.7f);
 		ParticleSystem.Particle[] p = new ParticleSystem.Particle[child.maxParticles];
-		Assert.Equal(before + 3, child.GetParticles(p));
-		Assert.Equal(Color.black, p[before].startColor);
+		Assert.Equal(3, child.GetParticles(p));
+		Assert.Equal(Color.black, p[0].startColor);
 		// burst particle 0 sits startSpeed (5) above the centre
-		Assert.Equal(new Vector3(2, 5, 0), p[before].position);
+		Assert.Equal(new Vector3(2, 5, 0), p[0].position);
 		Host.Run(0.5f);
-		Assert.Equal(before + 6, child.particleCount);
+		Assert.Equal(6, child.particleCount);
 		Host.Run(0.5f);
-		Assert.Equal(before + 9, child.GetParticles(p));
-		Assert.Equal(Color.white, p[before + 6].startColor);
-		Assert.Equal(-5, p[before + 6].position.y, 4);
+		Assert.Equal(9, child.GetParticles(p));
+		Assert.Equal(Color.white, p[6].startColor);
+		Assert.Equal(-5, p[6].position.y, 4);
 	}
 }

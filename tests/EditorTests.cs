@@ -8,6 +8,7 @@ public class EditorTests : EngineTest
 	[Fact]
 	public void ContextMenuHelpersFillInTheSceneAsTheAuthorAsks()
 	{
+		Host.Playing = false;
 		CharacterController cc = Add<CharacterController>();
 		GameObject a = Obj("anim"), b = Obj("animator");
 		a.AddComponent<Animation>().clip = new AnimationClip { length = 2 };
@@ -64,7 +65,9 @@ public class EditorTests : EngineTest
 
 		SkyboxController sky = Add<SkyboxController>();
 		Menu(sky, "InitializeMaterials");
-		Assert.Equal(new[] { p.sharedMaterial, c.sharedMaterial }, sky.materials);
+		// outside play: the one material p and c share, given once and not copied
+		Assert.Equal(new[] { c.sharedMaterial }, sky.materials);
+		Assert.Same(p.sharedMaterial, c.sharedMaterial);
 		string[] seasons = { "Summer", "Autumn", "Winter", "Spring" };
 		for (int i = 0; i < 4; i++)
 		{

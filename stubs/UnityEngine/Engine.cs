@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine's player loop and the phone it runs on. Engine runs the frames
 // (Awake, OnEnable, Start, Update, coroutines, invokes, the engine's parts, LateUpdate,
 // OnPostRender); Host is the engine's and the phone's side that the example and the tests drive:
-// step frames, press keys, tap objects, register and load scenes. Also Time, Input, Debug and
-// Application.
+// step frames, press keys, tap objects, register and load scenes, and say whether the engine plays
+// or is the editor outside play (a fresh engine plays). Also Time, Input, Debug and Application.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -45,6 +45,7 @@ namespace UnityEngine
 			Time.deltaTime = Time.timeSinceLevelLoad = 0;
 			Input.Clear();
 			RenderTexture.active = null;
+			Application.isPlaying = true;
 		}
 
 		/// <summary>Components that the host adds are held until the scene is built and the scripts next run.</summary>
@@ -264,6 +265,9 @@ namespace UnityEngine
 		/// <summary>Forgets every object, scene, timer and key: a fresh engine.</summary>
 		public static void Reset() { Engine.Clear(); }
 
+		/// <summary>False for the editor outside play, where the author runs the [ContextMenu] helpers.</summary>
+		public static bool Playing { get { return Application.isPlaying; } set { Application.isPlaying = value; } }
+
 		/// <summary>Runs one frame of the given real seconds.</summary>
 		public static void Step(float seconds) { Engine.Step(seconds); }
 
@@ -356,7 +360,7 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static bool isPlaying { get { return true; } }
+		public static bool isPlaying { get; internal set; } = true;
 
 		/// <summary>The phone's browser is not here: the address is printed.</summary>
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }

@@ -18,6 +18,7 @@ public class MarkerTests : EngineTest
 		wh.localGlobal = Obj("localGlobal", marker.transform);
 		wh.localGlobal.SetActive(false);
 		MeshRenderer part = Add<MeshRenderer>("part", marker.transform);
+		Collider box = part.gameObject.AddComponent<Collider>();
 		string heard = "";
 		wh.OnMarkerFound += () => heard += "found ";
 		wh.OnMarkerLost += () => heard += "lost";
@@ -31,7 +32,13 @@ public class MarkerTests : EngineTest
 		target.SetStatus(TrackableBehaviour.Status.NOT_FOUND);
 		Assert.False(wh.localGlobal.activeSelf);
 		Assert.False(part.enabled);
+		Assert.False(box.enabled);
 		Assert.False(ui.isMarkerVisible);
 		Assert.Equal("found lost", heard);
+
+		// found again, what the loss turned off comes back
+		target.SetStatus(TrackableBehaviour.Status.TRACKED);
+		Assert.True(part.enabled);
+		Assert.True(box.enabled);
 	}
 }

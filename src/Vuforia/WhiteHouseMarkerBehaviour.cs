@@ -85,6 +85,16 @@ namespace Vuforia
 	    {
 			localGlobal.SetActive(true);
 
+			// Turns back on what OnTrackingLost turned off, before the listeners set their own state.
+			foreach (Renderer component in GetComponentsInChildren<Renderer>(true))
+			{
+				component.enabled = true;
+			}
+			foreach (Collider component in GetComponentsInChildren<Collider>(true))
+			{
+				component.enabled = true;
+			}
+
 	        Debug.Log("Trackable " + mTrackableBehaviour.TrackableName + " found");
 	        BelsaTec.UIManager.instance.isMarkerVisible = true;
 	        if(OnMarkerFound!=null) OnMarkerFound();

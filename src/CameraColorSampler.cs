@@ -89,6 +89,7 @@ public class CameraColorSampler : MonoBehaviour {
                 dollarColor = pointColor;
             }
         }
+        Destroy(colorChecker);
 
         digitalDollar.GetComponent<MeshRenderer>().material.color = dollarColor;
         dollar2.GetComponent<MeshRenderer>().material.color = dollarColor;

@@ -60,6 +60,8 @@ public class DollarTests : EngineTest
 		Host.Press(KeyCode.Space);
 		Host.Step(Host.FrameTime);
 		foreach (MeshRenderer r in tinted) Assert.Equal(magenta, r.material.color);
+		// each sampling pass gives back the texture it read the picture into
+		Assert.Equal(0, Host.Alive<Texture2D>());
 		GameObject quad = corner[2].GetChild(0).gameObject;
 		Assert.Equal("dollarBillGameobject", quad.name);
 		Vector3[] v = quad.GetComponent<MeshFilter>().mesh.vertices;

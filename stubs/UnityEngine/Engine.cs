@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine's player loop and the phone it runs on. Engine runs the frames
 // (Awake, OnEnable, Start, Update, coroutines, invokes, the engine's parts, LateUpdate,
 // OnPostRender); Host is the engine's and the phone's side that the example and the tests drive:
-// step frames, press keys, tap objects, register and load scenes, and say whether the engine plays
-// or is the editor outside play (a fresh engine plays). Also Time, Input, Debug and Application.
+// step frames, press keys, tap objects, register and load scenes, count the objects still alive,
+// and say whether the engine plays or is the editor outside play (a fresh engine plays). Also Time,
+// Input, Debug and Application.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -19,6 +20,7 @@ namespace UnityEngine
 			internal double due;
 		}
 
+		internal static readonly List<Object> objects = new List<Object>();
 		internal static readonly List<GameObject> gameObjects = new List<GameObject>();
 		internal static readonly List<Component> components = new List<Component>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -36,7 +38,7 @@ namespace UnityEngine
 
 		internal static void Clear()
 		{
-			gameObjects.Clear(); components.Clear(); behaviours.Clear(); coroutines.Clear();
+			objects.Clear(); gameObjects.Clear(); components.Clear(); behaviours.Clear(); coroutines.Clear();
 			invokes.Clear(); destroys.Clear(); operations.Clear(); scenes.Clear();
 			scaledTime = realTime = 0;
 			frame = depth = 0;
@@ -267,6 +269,9 @@ namespace UnityEngine
 
 		/// <summary>False for the editor outside play, where the author runs the [ContextMenu] helpers.</summary>
 		public static bool Playing { get { return Application.isPlaying; } set { Application.isPlaying = value; } }
+
+		/// <summary>How many objects of the type are made and not destroyed: what they hold of the phone's memory.</summary>
+		public static int Alive<T>() where T : Object { return Engine.objects.FindAll(o => o is T && !o.destroyed).Count; }
 
 		/// <summary>Runs one frame of the given real seconds.</summary>
 		public static void Step(float seconds) { Engine.Step(seconds); }

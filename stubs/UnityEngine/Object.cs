@@ -12,6 +12,8 @@ namespace UnityEngine
 		internal bool destroyed;
 		string objectName;
 
+		public Object() { Engine.objects.Add(this); }
+
 		public virtual string name { get { return objectName; } set { objectName = value; } }
 
 		static bool IsNull(Object o) { return (object)o == null || o.destroyed; }

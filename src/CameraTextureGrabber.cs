@@ -78,6 +78,7 @@ public class CameraTextureGrabber : MonoBehaviour {
 		if(dollarPlaneMesh != null)
 		{
 			Destroy(dollarPlaneMesh);
+			Destroy(dollarMat);
 			Destroy(dollarBillGameobject);
 			return;
 		}

@@ -43,6 +43,8 @@ public class CameraFocusController : MonoBehaviour {
     }
 
     private void FocusCamera() {
+        // A defocus still running would turn the blur off after this turned it on.
+        StopAllCoroutines();
         StartCoroutine(Focus());
     }
 

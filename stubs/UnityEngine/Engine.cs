@@ -213,7 +213,7 @@ namespace UnityEngine
 
 			foreach (Coroutine co in coroutines.ToArray())
 			{
-				if (co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) co.done = true;
+				if (co.done || co.owner.destroyed || !co.owner.gameObject.activeInHierarchy) co.done = true;
 				else if (co.lastFrame < frame && (co.realtime ? realTime : scaledTime) >= co.waitUntil) Advance(co);
 			}
 			coroutines.RemoveAll(co => co.done);

@@ -229,6 +229,12 @@ namespace UnityEngine
 			if (!co.done) Engine.coroutines.Add(co);
 			return co;
 		}
+
+		/// <summary>Ends every routine this behaviour started.</summary>
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine co in Engine.coroutines) if (co.owner == this) co.done = true;
+		}
 	}
 
 	public sealed class Coroutine

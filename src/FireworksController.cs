@@ -70,8 +70,8 @@ public class FireworksController : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		// Rewinding the timeline before startTime resets all flags and hides swapped renderers so
-		// the show can play again.
+		// Rewinding the timeline before startTime stops a running show, resets all flags and hides
+		// swapped renderers so the show can play again.
 		if(seasonController.currentTime < startTime && startedFireworks)
 		{
 			ObjectSwapper[] swappers = animatedFireworks.GetComponentsInChildren<ObjectSwapper>(true);
@@ -82,6 +82,7 @@ public class FireworksController : MonoBehaviour {
 					render.enabled = false;
 				}
 			}
+			StopAllCoroutines();
 			startedFireworks = false;
 			fireworks2Emitted = false;
 			fireworks1Emitted = false;

@@ -85,7 +85,7 @@ public class SeasonController : MonoBehaviour {
                 summerAmount = 0;
                 autumnAmount = 1 - Mathf.Clamp(time - 2, 0, 1);
                 winterAmount = Mathf.Clamp(time - 2, 0, 1);
-            } else if (time > 3 && time < 4) {
+            } else if (time > 3) {
                 springAmount = Mathf.Clamp(time - 3, 0, 1);
                 summerAmount = 0;
                 autumnAmount = 0;

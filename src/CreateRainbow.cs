@@ -189,10 +189,10 @@ public class CreateRainbow : MonoBehaviour {
 
 			// One UV per vertex, in the same order as the vertices; u selects the band's quarter
 			// of the texture.
-			newUvs.Add(outerUV);
-			newUvs.Add(innerUV);
 			newUvs.Add(innerUV);
 			newUvs.Add(outerUV);
+			newUvs.Add(outerUV);
+			newUvs.Add(innerUV);
 
 
 			}
@@ -238,10 +238,10 @@ public class CreateRainbow : MonoBehaviour {
 
 				}
 
-				newUvs.Add(outerUV);
-				newUvs.Add(innerUV);
 				newUvs.Add(innerUV);
 				newUvs.Add(outerUV);
+				newUvs.Add(outerUV);
+				newUvs.Add(innerUV);
 			}
 		}
 	}

@@ -22,6 +22,8 @@ public class MaterialSwitcher : MonoBehaviour {
         // Each whole unit of curve output is one season band. For example, 1.4 shows summer
         // blending toward autumn, and 3 or above shows winter blending toward spring.
         float timeSeason = seasonController.storyCurve.Evaluate(Time.timeSinceLevelLoad - seasonController.startTime);
+        // A startTime at or below 0.01 pins the seasons to full spring, so the textures stay spring.
+        if (seasonController.startTime <= 0.01f) timeSeason = 0;
         
         if(timeSeason < 1)
         {

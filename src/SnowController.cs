@@ -79,6 +79,8 @@ public class SnowController : MonoBehaviour {
 			//another global timewarp for story
 			timeLineValue = seasonController.storyCurve.Evaluate (Time.timeSinceLevelLoad - seasonController.startTime);
 		}
+		// A startTime at or below 0.01 pins the seasons to full spring, so the timeline stays at its start.
+		if (seasonController.startTime <= 0.01f) timeLineValue = 0;
 
 		snowAmount = 0f;
 		     

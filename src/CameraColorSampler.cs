@@ -81,7 +81,7 @@ public class CameraColorSampler : MonoBehaviour {
         dollarColor = Color.black;
 
         foreach (Vector3 pointSample in viewportPoints) {
-            Color pointColor = colorChecker.GetPixel((int)((float)renderTex.width*pointSample.x), (int)((float)renderTex.height*pointSample.y));
+            Color pointColor = colorChecker.GetPixel((int)(renderTex.width*pointSample.x), (int)(renderTex.height*pointSample.y));
 
             // Keeps the brightest sample by grayscale; with no sample points the colour stays
             // black.

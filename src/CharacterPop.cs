@@ -45,11 +45,11 @@ public class CharacterPop : MonoBehaviour {
         List<Transform> newTransforms = new List<Transform>();
         for(int i = 0; i < transform.parent.childCount; i++)
         {
-            Transform transform1 = transform.parent.GetChild(i);
+            Transform sibling = transform.parent.GetChild(i);
 
-            if(transform1.name.StartsWith(searchKey))
+            if(sibling.name.StartsWith(searchKey))
             {
-                newTransforms.Add(transform1);
+                newTransforms.Add(sibling);
             }
         }
         transforms = newTransforms.ToArray();

@@ -174,16 +174,16 @@ public class CreateRainbow : MonoBehaviour {
 			newVertices.Add(outerOut1); // 2
 			newVertices.Add(innerOut1); // 3
 			
-			int currentVertent = newVertices.Count;
+			int vertexCount = newVertices.Count;
 			// The first section has no predecessor, so quads start from the second one; offsets
 			// -8..-5 index the previous section and -4..-1 the current.
 			if(i > 0)
 			{
 
-			AddQuad(currentVertent-8, currentVertent-7, currentVertent-4, currentVertent-3);	
-			AddQuad(currentVertent-7, currentVertent-6, currentVertent-3, currentVertent-2);
-			AddQuad(currentVertent-6, currentVertent-5, currentVertent-2, currentVertent-1);
-			AddQuad(currentVertent-5, currentVertent-8, currentVertent-1, currentVertent-4);
+			AddQuad(vertexCount-8, vertexCount-7, vertexCount-4, vertexCount-3);	
+			AddQuad(vertexCount-7, vertexCount-6, vertexCount-3, vertexCount-2);
+			AddQuad(vertexCount-6, vertexCount-5, vertexCount-2, vertexCount-1);
+			AddQuad(vertexCount-5, vertexCount-8, vertexCount-1, vertexCount-4);
 
 			}
 
@@ -227,14 +227,14 @@ public class CreateRainbow : MonoBehaviour {
 				newVertices.Add(outerOut1); // 2
 				newVertices.Add(innerOut1); // 3
 				
-				int currentVertent = newVertices.Count;
+				int vertexCount = newVertices.Count;
 				if(i > 0)
 				{
 
-					AddQuad(currentVertent-8, currentVertent-7, currentVertent-4, currentVertent-3);	
-					AddQuad(currentVertent-7, currentVertent-6, currentVertent-3, currentVertent-2);
-					AddQuad(currentVertent-6, currentVertent-5, currentVertent-2, currentVertent-1);
-					AddQuad(currentVertent-5, currentVertent-8, currentVertent-1, currentVertent-4);
+					AddQuad(vertexCount-8, vertexCount-7, vertexCount-4, vertexCount-3);	
+					AddQuad(vertexCount-7, vertexCount-6, vertexCount-3, vertexCount-2);
+					AddQuad(vertexCount-6, vertexCount-5, vertexCount-2, vertexCount-1);
+					AddQuad(vertexCount-5, vertexCount-8, vertexCount-1, vertexCount-4);
 
 				}
 

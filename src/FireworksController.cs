@@ -42,14 +42,14 @@ public class FireworksController : MonoBehaviour {
 	void PickupFireWorks()
 	{
 		bool alternator = false;
-		foreach(Transform masters in bigFireWorkMasters)
+		foreach(Transform master in bigFireWorkMasters)
 		{
-			System.Collections.Generic.List<Transform> tempTransform = new System.Collections.Generic.List<Transform>();
-			foreach(Transform buraningFireWorks in masters)
+			System.Collections.Generic.List<Transform> prongs = new System.Collections.Generic.List<Transform>();
+			foreach(Transform child in master)
 			{
-				if(buraningFireWorks.name.StartsWith("Direction"))
+				if(child.name.StartsWith("Direction"))
 				{
-					tempTransform.Add(buraningFireWorks.GetChild(0));
+					prongs.Add(child.GetChild(0));
 				}
 
 			}
@@ -57,11 +57,11 @@ public class FireworksController : MonoBehaviour {
 			// ones overwrite earlier assignments.
 			if(alternator)
 			{
-				fireworkProngs2 = tempTransform.ToArray();
+				fireworkProngs2 = prongs.ToArray();
 			}
 			else
 			{
-				fireworkProngs1 = tempTransform.ToArray();
+				fireworkProngs1 = prongs.ToArray();
 			}
 
 			alternator = !alternator;

@@ -174,8 +174,8 @@ public class WhiteHouseBuildup : MonoBehaviour {
 
 
 			// The parent is active, but each character starts hidden.
-			foreach(Transform bla in summerCharacters.transform){
-				bla.gameObject.SetActive(false);
+			foreach(Transform character in summerCharacters.transform){
+				character.gameObject.SetActive(false);
 			}
 			// Other scripts measure their timeline from startTime, so the seasons start together
 			// with the build-up.
